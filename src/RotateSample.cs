@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RotateSample : MonoBehaviour 
+{
+	void Start()
+	{
+		// Rocks by a quarter turn on x and back forever after a 0.4 second delay.
+		iTween.RotateBy(gameObject, iTween.Hash("x", .25, "easeType", "easeInOutBack", "loopType", "pingPong", "delay", .4));
+	}
+}
