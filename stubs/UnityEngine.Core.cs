@@ -270,7 +270,7 @@ namespace UnityEngine {
 					o.destroyed = true;
 					((Component)o).gameObject.components.Remove ((Component)o);
 				} else {
-					foreach (var gone in objects.Where (x => x.transform == go.transform || IsUnder (x.transform, go.transform)).ToList ()) {
+					foreach (var gone in objects.Where (x => IsUnder (x.transform, go.transform)).ToList ()) {
 						gone.destroyed = true;
 						objects.Remove (gone);
 					}
@@ -287,8 +287,9 @@ namespace UnityEngine {
 			time = frame / 60.0;
 		}
 
+		// The transform itself or one of its children's, at any depth.
 		static bool IsUnder (Transform t, Transform ancestor) {
-			return !(t.parent is null) && (ReferenceEquals (t.parent, ancestor) || IsUnder (t.parent, ancestor));
+			return ReferenceEquals (t, ancestor) || !(t.parent is null) && IsUnder (t.parent, ancestor);
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours () {
