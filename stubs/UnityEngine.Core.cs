@@ -207,9 +207,13 @@ namespace UnityEngine {
 		internal static readonly List<Object> destroying = new List<Object> ();
 		internal static bool loading;
 		internal static string pendingLevel;
-		internal static double time;
 		internal static long frame;
 		internal static string click;
+		// The current frame's time in seconds.
+		internal static double time {
+			get { return frame / 60.0; }
+		}
+
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo> ();
 
 		// The objects of the running scene, in the order they were made.
@@ -282,9 +286,7 @@ namespace UnityEngine {
 				pendingLevel = null;
 				Load (level);
 			}
-			Input.pressed = false;
 			frame++;
-			time = frame / 60.0;
 		}
 
 		// The transform itself or one of its children's, at any depth.
