@@ -48,10 +48,13 @@ public class GameMode : MonoBehaviour {
 
 	/// <summary>
 	/// A nonzero numberOfRows selects the fixed-length mode. Otherwise time sets the scroll speed.
-	/// An unknown sub-mode leaves numberOfRows at 0.
+	/// Each call first clears the rows, the speed and reversed, so nothing is kept from an earlier
+	/// mode and an unknown sub-mode leaves them cleared.
 	/// </summary>
 	public void init() {
 		numberOfRows = 0;
+		time = 0;
+		reversed = false;
 		switch (gameSubMode) {
 		case "25" :
 			numberOfRows = 25;

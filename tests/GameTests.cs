@@ -272,9 +272,13 @@ public class GameTests : IDisposable {
 	[InlineData ("unknown", 0, 0)]
 	public void InitSetsTheRowsOrTheSpeedOfEachSubMode (string subMode, int rows, float speed) {
 		var mode = Find ("GameMode").GetComponent<GameMode> ();
+		// A mode chosen before, as after a round of Reverse and a return to the menu, leaves nothing.
+		mode.gameSubMode = "Reverse";
+		mode.init ();
 		mode.gameSubMode = subMode;
 		mode.init ();
 		Assert.Equal (rows, mode.numberOfRows);
 		Assert.Equal (speed, mode.time);
+		Assert.Equal (subMode == "Reverse", mode.isReversed ());
 	}
 }
