@@ -79,9 +79,10 @@ public class WhiteTile : MonoBehaviour {
 			Debug.Log ("first tile");
 			creator.startTimer=true;
 		}
-		// With no successor this is the last row, so the timer stops and the view moves two rows
-		// on.
+		// With no successor this is the last row, so the tile goes inactive, the timer stops and
+		// the view moves two rows on.
 		if (!successor) {
+			is_active = false;
 			StartCoroutine(moveRows(2));
 			creator.startTimer=false;
 			creator.setTime();
