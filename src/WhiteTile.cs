@@ -13,11 +13,11 @@ public class WhiteTile : MonoBehaviour {
 	private bool firstTile;
 	private bool arcade;
 	LevelCreator creator;
-	bool s;
+	bool soundOn;
 	// Use this for initialization
 	void Start () {
 		creator = GameObject.Find ("Scripts").GetComponent<LevelCreator>();
-		s = creator.isSoundOn ();
+		soundOn = creator.isSoundOn ();
 		mainCamera = Camera.main;	
 		// Polled once a second, starting after one second, rather than every frame.
 		InvokeRepeating("checkDeletion", 1, 1);
@@ -35,7 +35,7 @@ public class WhiteTile : MonoBehaviour {
 			Vector2 touchPos = Globals.getTouchPosition();
 		
 			if (collider2D == Physics2D.OverlapPoint (touchPos)) {
-				if(s)
+				if(soundOn)
 					audio.PlayOneShot(sound);
 				if(!arcade)
 					tilePressed ();
@@ -112,8 +112,8 @@ public class WhiteTile : MonoBehaviour {
 		yield return new WaitForSeconds (0.2f);
 	}
 
-	public void setIsActive(bool p){
-		is_active = p;
+	public void setIsActive(bool active){
+		is_active = active;
 	}
 
 	public void createNewTilesWhenPressed(){
