@@ -95,7 +95,7 @@ public class LevelCreator : MonoBehaviour {
 			if( first ) {
 				first = false;
 				startText.transform.position = new Vector3(g.transform.position.x,g.transform.position.y,-1);
-				g.GetComponent<WhiteTile>().isFirstTile();
+				g.GetComponent<WhiteTile>().setFirstTile();
 			}
 			// Chains white tiles in creation order through successor.
 			if( lastCreatedWhiteTile ) {

@@ -120,7 +120,7 @@ public class WhiteTile : MonoBehaviour {
 		createNewTiles = true;
 	}
 
-	public void isFirstTile(){
+	public void setFirstTile(){
 		firstTile = true;
 	}
 	public IEnumerator showGameOver(){
