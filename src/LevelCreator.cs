@@ -41,12 +41,12 @@ public class LevelCreator : MonoBehaviour {
 	}
 
 	public void arcadeCreateTiles(int r = 5) {
-		Vector3 camera = Camera.main.transform.position;
+		Vector3 cameraPos = Camera.main.transform.position;
 		float firstHeight = 0;
 		// A camera at y = 0 means nothing has scrolled yet. For example, a height of 10 gives
 		// gridHeight 2.5 and firstHeight −3.75, so the first row sits at −1.25. Later batches
 		// continue from lastYPos.
-		if (camera.y == 0) {
+		if (cameraPos.y == 0) {
 						firstHeight = Globals.gridHeight / 2 - Globals.screenHeight / 2;
 				} else {
 						firstHeight = lastYPos;
@@ -67,9 +67,9 @@ public class LevelCreator : MonoBehaviour {
 		// above 0, and reaching 0 adds the finish. For example, 25 rows give five batches.
 		this.rows -= r;
 		if (this.rows >= 0) {
-			Vector3 camera = Camera.main.transform.position;
+			Vector3 cameraPos = Camera.main.transform.position;
 			float firstHeight = 0;
-			if (camera.y == 0) {
+			if (cameraPos.y == 0) {
 				firstHeight = Globals.gridHeight / 2 - Globals.screenHeight / 2;
 			} else {
 				firstHeight = lastYPos;
