@@ -149,7 +149,7 @@ public class LevelCreator : MonoBehaviour {
 
 	public void ShowFinish() {
 		// Places the finish 2.5 rows above the last row's centre.
-		GameObject g = Instantiate (finish, new Vector3(0,lastYPos +Globals.gridHeight*2.5f,0), transform.rotation) as GameObject;
+		Instantiate (finish, new Vector3(0,lastYPos +Globals.gridHeight*2.5f,0), transform.rotation);
 	}
 	
 	// Update is called once per frame
