@@ -36,9 +36,9 @@ public class GameMode : MonoBehaviour {
 		time = 0;
 	}
 	
-	public void setSound(bool b) {
-		soundOn = b;
-		if( b ) {
+	public void setSound(bool on) {
+		soundOn = on;
+		if( on ) {
 			PlayerPrefs.SetInt("sound", 1);
 		} else {
 			PlayerPrefs.SetInt("sound", 0);
